@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fades the logo image in, holds it for showLogoDelay seconds, fades it out, then loads the next
+/// level.
+/// </summary>
+public class ScreenFader : MonoBehaviour
+{
+	Image image;
+	Color32 colorWhite = new Color32(255, 255, 255, 0);
+	Color32 colorBlack = new Color32(255, 255, 255, 255);
+	public float fadeSpeed = 1.5f;
+	public float showLogoDelay = 5;
+	public string nextLevelName;
+
+	bool up = true;
+
+	void Awake()
+	{
+		image = GetComponent<Image>();
+
+		image.color = colorWhite;
+
+		Invoke("ShowLogo", showLogoDelay);
+	}
+
+	void ShowLogo()
+	{
+		up = false;
+	}
+
+	void Update()
+	{
+		if (up)
+		{
+			// The lerp factor grows with total time since startup, so it quickly saturates at 1
+			// and the change is near instant.
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+		}
+		else
+		{
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+
+			// The next level loads only once the image is almost fully transparent.
+			if (image.color.a <= 0.01f)
+			{
+				if (nextLevelName != null && !nextLevelName.Equals(string.Empty))
+				{
+					Application.LoadLevel(nextLevelName);
+				}
+			}
+		}
+	}
+}
