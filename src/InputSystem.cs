@@ -2,12 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 
-public enum ControllType
-{
-	Mobile,
-	Windows
-}
-
 /// <summary>
 /// Drives the RacerController each physics step with forced full throttle and steering from
 /// buttons, tilt or keyboard. It also runs the nitro and gun UI bars.
