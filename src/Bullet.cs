@@ -58,14 +58,11 @@ public class Bullet : MonoBehaviour
 	{
 		if (col.tag != null)
 		{
-			// Stops the lifetime timer before any tag check, so a shell touching a non-vehicle
-			// trigger is no longer timed out.
-			StopAllCoroutines();
-
 			switch (col.tag)
 			{
 			case "Car":
 			case "Truck":
+				StopAllCoroutines();
 				if (col.GetComponent<TrafficHealth>())
 				{
 					col.GetComponent<TrafficHealth>().ChangeHealth(-damage);

@@ -34,13 +34,11 @@ public class ScreenFader : MonoBehaviour
 	{
 		if (up)
 		{
-			// The lerp factor grows with total time since startup, so it quickly saturates at 1
-			// and the change is near instant.
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
 		}
 		else
 		{
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 
 			// The next level loads only once the image is almost fully transparent.
 			if (image.color.a <= 0.01f)
