@@ -48,10 +48,13 @@ public static class Program
 		var score = Object.FindObjectOfType<ScoreManager>();
 		bool fired = false;
 		Host.Press(KeyCode.Space);
+		Console.WriteLine("Nitro: Space pressed");
 		for (int frame = 0; frame < 5000 && !GameObject.Find("LostScore"); frame++)
 		{
 			input.Right = frame >= 20 && frame < 30;
 			input.Left = frame >= 30 && frame < 40;
+			if (frame == 20 || frame == 30)
+				Console.WriteLine(input.Right ? "Steer right" : "Steer left");
 			if (!fired && car && car.transform.position.z > 50)
 			{
 				input.Fire();

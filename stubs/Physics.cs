@@ -53,7 +53,6 @@ namespace UnityEngine
 		static int count;
 		internal readonly int id = ++count;
 
-		public bool enabled = true;
 		public bool isTrigger;
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 	}
@@ -97,7 +96,7 @@ namespace UnityEngine
 		static HashSet<(int, int)> touching = new HashSet<(int, int)>();
 
 		static List<BoxCollider> Boxes() =>
-			GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+			GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius) => Boxes().Where(c =>
 		{
