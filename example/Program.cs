@@ -20,11 +20,15 @@ public static class Program
 	{
 		Scenes.Register();
 		Host.Load("Init");
-		Host.Frames(1);
-		Console.WriteLine($"Init: splash fading in, ads on: {AdsManager.Instance.adsEnabled}, market {AdsManager.Instance.market}");
+		Host.Frames(50);
+		var logo = Object.FindObjectOfType<Image>();
+		Console.WriteLine($"Init: logo fading in (alpha {logo.color.a:0.00}), ads on: {AdsManager.Instance.adsEnabled}, market {AdsManager.Instance.market}");
+		Host.Until(() => Time.time >= Object.FindObjectOfType<ScreenFader>().showLogoDelay);
+		float held = Time.time, alpha = logo.color.a;
 		Host.Until(() => Scene == "Garage");
+		Console.WriteLine($"Logo held {held:0.0} s at alpha {alpha:0.00}, faded out over {Time.time - held:0.0} s; Garage loaded");
 		Host.Frames(1);
-		Console.WriteLine($"Garage after {Time.time:0.0} s of splash; coins: {TextOf("Coins")}");
+		Console.WriteLine("Garage: coins " + TextOf("Coins"));
 		var garage = Object.FindObjectOfType<GarageController>();
 		for (int i = 0; i < 3; i++)
 		{

@@ -138,8 +138,8 @@ public static class Scenes
 		var bullet = shell.AddComponent<Bullet>();
 		bullet.speed = 80;
 		bullet.explosionPrefab = explosion;
-		Piece(prefabs, "Road1", false);
-		Piece(prefabs, "Road2", true);
+		Piece(prefabs, "Road1", -3.5f);
+		Piece(prefabs, "Road2", 0);
 
 		var car = Car();
 		car.transform.position = new Vector3(0, 0, 2);
@@ -214,7 +214,7 @@ public static class Scenes
 	}
 
 	/// <summary>A road piece: its root mesh gives the length, its trigger spawns the next piece.</summary>
-	static void Piece(GameObject prefabs, string name, bool truck)
+	static void Piece(GameObject prefabs, string name, float truckLane)
 	{
 		var piece = Go(name, prefabs);
 		piece.AddComponent<MeshRenderer>().bounds = new Bounds(new Vector3(0, 0, 50), new Vector3(12, 1, 100));
@@ -230,13 +230,10 @@ public static class Scenes
 		Vehicle(piece, "Car", new Vector3(-3, 0, 55)).AddComponent<TrafficCar>().moveSpeed = 100;
 		Pickup<N2Trigger>(piece, new Vector3(0, 0, 20));
 		Pickup<HealthTrigger>(piece, new Vector3(0, 0, 50));
-		if (truck)
-		{
-			var wheels = Vehicle(piece, "Truck", new Vector3(0, 0, 95)).AddComponent<TrafficCar_Wheel>();
-			wheels.moveSpeed = 0.5f;
-			wheels.COM = Go("COM", wheels.gameObject).transform;
-			wheels.wheel_Colliders = Enumerable.Range(0, 4).Select(i => Add<WheelCollider>("Wheel" + i, wheels.gameObject)).ToArray();
-		}
+		var truck = Vehicle(piece, "Truck", new Vector3(truckLane, 0, 95)).AddComponent<TrafficCar_Wheel>();
+		truck.moveSpeed = 0.5f;
+		truck.COM = Go("COM", truck.gameObject).transform;
+		truck.wheel_Colliders = Enumerable.Range(0, 4).Select(i => Add<WheelCollider>("Wheel" + i, truck.gameObject)).ToArray();
 		Host.AddResource(name, piece);
 	}
 
