@@ -145,7 +145,7 @@ namespace UnityEngine
 		public Material sharedMaterial;
 
 		/// <summary>The renderer's own copy of its shared material, made on first use.</summary>
-		public Material material => own ??= new Material(sharedMaterial.shader) { name = sharedMaterial.name, color = sharedMaterial.color };
+		public Material material => own ??= new Material(sharedMaterial.shader) { color = sharedMaterial.color };
 	}
 
 	public class SpaceAttribute : Attribute
