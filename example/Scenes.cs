@@ -115,6 +115,7 @@ public static class Scenes
 		var racer = car.AddComponent<RacerController>();
 		racer.COM = Go("COM", car).transform;
 		racer.carBody = Go("Body", car).transform;
+		racer.moveSpeed = 250;
 		racer.speedUpgrades = new[] { 250f, 300f, 350f };
 		racer.boostUpgrade = new[] { 3f, 4f, 5f };
 		racer.boostParticles = new[] { Add<ParticleSystem>("BoostParticles", car) };

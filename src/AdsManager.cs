@@ -270,6 +270,7 @@ public class AdsManager : MonoBehaviour
 				if( _adRegular!=null )
 				{
 					AdColony.Ads.ShowAd(_adRegular);
+					_adRegular = null;
 				}
 				else if( MarketUsingUnityAds() && (Advertisement.IsReady(unityadsDefaultZone)) )
 				{
@@ -288,6 +289,7 @@ public class AdsManager : MonoBehaviour
 				else if( _adRegular!=null )
 				{
 					AdColony.Ads.ShowAd(_adRegular);
+					_adRegular = null;
 				}
 				else
 				{
@@ -316,6 +318,7 @@ public class AdsManager : MonoBehaviour
 				{
 					ret = true;
 					AdColony.Ads.ShowAd(_adReward);
+					_adReward = null;
 				}
 				else if( MarketUsingUnityAds() && (Advertisement.IsReady(unityadsZoneV4VC)) )
 				{
@@ -342,6 +345,7 @@ public class AdsManager : MonoBehaviour
 				{
 					ret = true;
 					AdColony.Ads.ShowAd(_adReward);
+					_adReward = null;
 					if( !Chartboost.hasRewardedVideo(CBLocation.Default) )
 					{
 						Chartboost.cacheRewardedVideo(CBLocation.Default);
@@ -372,6 +376,7 @@ public class AdsManager : MonoBehaviour
 				{
 					ret = true;
 					AdColony.Ads.ShowAd(_adReward);
+					_adReward = null;
 					if( !Chartboost.hasRewardedVideo(CBLocation.Default) )
 					{
 						Chartboost.cacheRewardedVideo(CBLocation.Default);

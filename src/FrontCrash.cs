@@ -29,6 +29,7 @@ public class FrontCrash : MonoBehaviour
     Rigidbody rigid;
 
 	bool gameStarted;
+	bool dead;
 
 	/// <summary>
 	/// Health comes from healthUpgrade, indexed by the saved upgrade level for the current CarID.
@@ -136,6 +137,9 @@ public class FrontCrash : MonoBehaviour
 	/// </summary>
 	void PlayerDead ()
 	{
+		if (dead)
+			return;
+		dead = true;
 
         GameObject.Find("Canvas").GetComponent<AudioSource>().volume = 0;
         FindObjectOfType<PauseMenu> ().isFinished = true;

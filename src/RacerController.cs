@@ -104,13 +104,10 @@ public class RacerController : MonoBehaviour {
 				{
 						maxPowerTemp = maxPower;
 				}
-				else
-				{
-					// This is the base speed captured at start. Boost pushes with twice it, so a
-					// moveSpeed of 100 gives a boost force of 200 per second.
-					moveSpeedTemp=moveSpeed;
-					rotationTemp =rigidTransform. rotation;
-				}
+				// This is the base speed captured at start, in either mode. Boost pushes with twice
+				// it, so a moveSpeed of 100 gives a boost force of 200 per second.
+				moveSpeedTemp=moveSpeed;
+				rotationTemp =rigidTransform. rotation;
 			
 		}
 

@@ -50,9 +50,9 @@ public class ScoreManager : MonoBehaviour
                 timeLimitPanel.SetActive(true);
                 healthPanel.SetActive(true);
 
-                // The countdown never ends the coroutine; each interval removes one second and the
-                // label never goes below "0".
-                while(true)
+                // The countdown runs until the run has finished; each interval removes one second and
+                // the label never goes below "0".
+                while(!FindObjectOfType<PauseMenu>().isFinished)
                 {
                     yield return new WaitForSeconds(timeDownInterval);
                     timeSeccond--;

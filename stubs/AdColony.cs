@@ -1,6 +1,6 @@
 // Stand-in for the AdColony plug-in (AdColony.Ads, InterstitialAd): no network; a request for a
-// configured zone is answered at once, a shown ad is printed, and only a zone that the host marked
-// as rewarded grants its reward.
+// configured zone is answered at once, an ad is shown (printed) once only, and only a zone that the
+// host marked as rewarded grants its reward.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -12,6 +12,7 @@ namespace AdColony
 	public class InterstitialAd
 	{
 		public string ZoneId { get; internal set; }
+		internal bool shown;
 	}
 
 	public static class Ads
@@ -32,6 +33,9 @@ namespace AdColony
 
 		public static void ShowAd(InterstitialAd ad)
 		{
+			if (ad.shown)
+				return;
+			ad.shown = true;
 			Console.WriteLine("AdColony shows zone " + ad.ZoneId);
 			if (Host.RewardedAdColonyZones.Contains(ad.ZoneId))
 				OnRewardGranted?.Invoke(ad.ZoneId, true, "coins", 100);

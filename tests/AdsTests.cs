@@ -41,7 +41,13 @@ public class AdsTests : GameTest
 		periodic.loc = Location.InGame;
 		periodic.timeToShowAds = 1;
 		Host.Frames(30);
-		Assert.Equal(new[] { "Unity Ads shows video", "AdColony shows zone zone-gp", "Chartboost shows an interstitial" },
+		foreach (var loc in new[] { Location.MainMenu, Location.Loading })
+		{
+			ads.timeToShowAdsDelay = 0;
+			ads.ShowAds(loc);
+		}
+		Assert.Equal(new[] { "Unity Ads shows video", "AdColony shows zone zone-gp", "Chartboost shows an interstitial",
+			"Unity Ads shows video", "AdColony shows zone zone-gp" },
 			Output.Split('\n', System.StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()));
 	}
 
@@ -52,13 +58,13 @@ public class AdsTests : GameTest
 		Load("Garage");
 		var garage = Find<GarageController>();
 		Assert.Equal("0", TextOf("Coins"));
-		foreach (var (coins, network) in new[] { ("100", "Unity Ads"), ("200", "AdColony"), ("300", "Chartboost") })
+		foreach (var (coins, network) in new[] { ("100", "Unity Ads"), ("200", "AdColony"), ("300", "Chartboost"), ("400", "Unity Ads"), ("500", "AdColony") })
 		{
 			garage.ShowRewardedVideo();
 			Assert.Equal(coins, TextOf("Coins"));
 			Assert.Contains(network + " shows", Output);
 		}
-		Assert.Equal(300, PlayerPrefs.GetInt("TotalCoins"));
+		Assert.Equal(500, PlayerPrefs.GetInt("TotalCoins"));
 	}
 
 	[Fact]

@@ -39,10 +39,15 @@ public class RaceTests : GameTest
 		Assert.True(Car.transform.position.x > 0.5f);
 	}
 
-	[Fact]
-	public void BoostDrainsTheBarPushesHarderAndThePickupRefillsIt()
+	[Theory]
+	[InlineData(0)]
+	[InlineData(3)]
+	public void BoostDrainsTheBarPushesHarderAndThePickupRefillsIt(int realisticControl)
 	{
-		Load("Snow");
+		PlayerPrefs.SetInt("RealisticControl", realisticControl);
+		Load("Snow", 0);
+		Car.transform.rotation = Quaternion.Euler(0, 0, 5);
+		Host.Frames(1);
 		var racer = Find<RacerController>();
 		var input = Find<InputSystem>();
 		Host.Press(KeyCode.Space);
@@ -50,6 +55,7 @@ public class RaceTests : GameTest
 		Assert.True(racer.Boost && racer.boostParticles[0].isPlaying && Find<Camera>().fieldOfView > 60.5f);
 		Assert.InRange(input.boostBar.value, 0.6f, 0.9f);
 		Assert.True(Car.GetComponent<Rigidbody>().velocity.z > 12);
+		Assert.Equal(5, Car.transform.rotation.eulerAngles.z, 3);
 		Assert.True(Host.Until(() => !racer.Boost, 200));
 		Assert.DoesNotContain(Host.All<N2Trigger>(), n => n.transform.position.z < 50);
 		Host.Frames(2);
@@ -113,15 +119,19 @@ public class RaceTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void TruckOrStallEndsTheRun(bool stall)
+	[InlineData(false, 1)]
+	[InlineData(true, 1)]
+	[InlineData(false, 2)]
+	public void TruckOrStallEndsTheRun(bool stall, int trucks)
 	{
-		Load("Snow");
+		Load("Snow", 2);
 		Find<RacerController>().enabled = !stall;
+		if (trucks == 2)
+			foreach (var (truck, x) in Host.All<TrafficCar_Wheel>().Zip(new[] { -1.5f, 1.5f }))
+				truck.transform.position = new Vector3(x, 0, 30);
 		Assert.True(Host.Until(() => !Car, 400));
-		Assert.NotNull(GameObject.Find("Wreck(Clone)"));
-		Assert.Equal(stall ? 0 : 100, Find<ScoreManager>().score);
+		Assert.Single(Host.All<Transform>(), t => t.name == "Wreck(Clone)");
+		Assert.Equal(stall ? 0 : 100 * trucks, Find<ScoreManager>().score);
 	}
 
 	[Theory]
@@ -156,6 +166,8 @@ public class RaceTests : GameTest
 		Assert.False(Host.Until(() => score.lostMenu.activeSelf, 14 * 25));
 		Assert.True(Host.Until(() => score.lostMenu.activeSelf, 300));
 		Assert.True(Car);
+		Time.timeScale = 1;
+		Assert.False(Host.Until(() => Time.timeScale == 0, 400));
 	}
 
 	[Fact]
