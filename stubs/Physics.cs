@@ -10,26 +10,21 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Impulse
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
 		public Vector3 centerOfMass;
 		Vector3 acceleration;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			if (mode == ForceMode.Force)
-				acceleration += force / mass;
-			else if (mode == ForceMode.Acceleration)
 				acceleration += force;
 			else
-				velocity += mode == ForceMode.Impulse ? force / mass : force;
+				velocity += force;
 		}
 
 		// Pushes away from the point, lowered by the upwards modifier, falling off with distance.
