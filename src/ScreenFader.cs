@@ -8,8 +8,8 @@ using UnityEngine.UI;
 public class ScreenFader : MonoBehaviour
 {
 	Image image;
-	Color32 colorWhite = new Color32(255, 255, 255, 0);
-	Color32 colorBlack = new Color32(255, 255, 255, 255);
+	Color32 transparentWhite = new Color32(255, 255, 255, 0);
+	Color32 opaqueWhite = new Color32(255, 255, 255, 255);
 	public float fadeSpeed = 1.5f;
 	public float showLogoDelay = 5;
 	public string nextLevelName;
@@ -20,7 +20,7 @@ public class ScreenFader : MonoBehaviour
 	{
 		image = GetComponent<Image>();
 
-		image.color = colorWhite;
+		image.color = transparentWhite;
 
 		Invoke("ShowLogo", showLogoDelay);
 	}
@@ -34,11 +34,11 @@ public class ScreenFader : MonoBehaviour
 	{
 		if (up)
 		{
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, opaqueWhite, fadeSpeed * Time.deltaTime);
 		}
 		else
 		{
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, transparentWhite, fadeSpeed * Time.deltaTime);
 
 			// The next level loads only once the image is almost fully transparent.
 			if (image.color.a <= 0.01f)
