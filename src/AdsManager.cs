@@ -415,7 +415,7 @@ public class AdsManager : MonoBehaviour
 	void RewardUser()
 	{
 		// Assumes a GarageController exists in the current scene when a reward arrives.
-		GarageController obj = FindObjectOfType<GarageController>() as GarageController;
+		GarageController obj = FindObjectOfType<GarageController>();
 		obj.FreeCoinsReward();
 	}
 

@@ -40,8 +40,7 @@ public class NextTrigger : MonoBehaviour
             {
                 manager.roadIndex = 0;
             }
-            GameObject o;
-            o = Resources.Load(roadPrefabs[manager.roadIndex]) as GameObject;
+            GameObject o = Resources.Load(roadPrefabs[manager.roadIndex]) as GameObject;
 
             // The next piece goes one root mesh length ahead, 0.2 units short, so consecutive
             // pieces overlap slightly.
