@@ -76,7 +76,7 @@ public class PauseMenu : MonoBehaviour
             Time.timeScale = 2f;
         }
         // Time scale is restored before leaving so the next scene does not start frozen.
-        RALNEDEX.SceneLoader.LoadScene(1, true, true);
+        RALNEDEX.SceneLoader.LoadScene((int)RALNEDEX.OGScene.GARAGE, true, true);
     }
 
     public void Pause()
